@@ -1,0 +1,11 @@
+using System.Timers;
+
+namespace WcfRawDataReaderService
+{
+    public interface ITimer
+    {
+        void Start();
+        void Stop();
+        event ElapsedEventHandler Elapsed;
+    }
+}

@@ -1,0 +1,5 @@
+namespace WcfLibrary {
+    public interface IRemoteSideService {
+        void WaitToClose();
+    }
+}
