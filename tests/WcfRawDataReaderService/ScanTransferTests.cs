@@ -33,5 +33,17 @@ namespace Tests.WcfRawDataReaderService
             Assert.Equal(Polarity.Negative, receivedDescription.IonizationPolarity);
             Assert.Equal(EnergyLevel.Low, receivedDescription.EnergyLevel);
         }
+
+        [Fact]
+        public void MsmsScanDescriptionCarriesItsPrecursor()
+        {
+            var description = new RemoteSideScanDescription(
+                ScanDescription.MsmsScanDescription(TimeSpan.FromMinutes(2), 1, ProfiledOrCentroided.Profiled, Polarity.Positive, 421.5, 3));
+
+            Assert.Equal(421.5, description.PrecursorMz);
+            Assert.Equal(33, description.PercentComplete);
+            Assert.Equal(ProfiledOrCentroided.Profiled, description.IndicatedDataType);
+            Assert.Equal(Polarity.Positive, description.IonizationPolarity);
+        }
     }
 }
