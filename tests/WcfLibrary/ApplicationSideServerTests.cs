@@ -12,8 +12,9 @@ namespace Tests.WcfLibrary
 {
     public class ApplicationSideServerTests
     {
-        private static string ServiceScript(string folder)
+        private static string ServiceScript()
         {
+            var folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString())).FullName;
             var script = Path.Combine(folder, "service.sh");
             File.WriteAllText(script, "#!/bin/sh\necho \"$@\" > \"$(dirname \"$0\")/arguments\"\n");
             Process.Start("chmod", "+x " + script).WaitForExit();
@@ -23,12 +24,12 @@ namespace Tests.WcfLibrary
         [Fact]
         public void StartRunsTheServiceWithItsPipeNameAndRetriesUntilTheClientOpens()
         {
-            var folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString())).FullName;
+            var script = ServiceScript();
             EndpointAddress address = null;
             var tries = 0;
 
             var client = ApplicationSideServer.Start<IRemoteSideReader, ReaderClient>(
-                ServiceScript(folder), "--service", "readers",
+                script, "--service", "readers",
                 (binding, endpoint) => new ReaderClient(binding, address = endpoint),
                 opening =>
                 {
@@ -42,27 +43,27 @@ namespace Tests.WcfLibrary
             Assert.Same(address, client.Endpoint.Address);
             var pipeName = address.Uri.Segments.Last();
             Assert.Equal("net.pipe://localhost/readers/" + pipeName, address.Uri.AbsoluteUri);
-            var arguments = Path.Combine(folder, "arguments");
+            var arguments = Path.Combine(Path.GetDirectoryName(script), "arguments");
             for (var wait = 0; wait < 50 && !File.Exists(arguments); wait++)
             {
                 Thread.Sleep(100);
             }
             Assert.Equal(pipeName + " --service", File.ReadAllText(arguments).Trim());
-            Directory.Delete(folder, true);
+            Directory.Delete(Path.GetDirectoryName(script), true);
         }
 
         [Fact]
         public void FaultWhileOpeningBecomesInvalidOperation()
         {
-            var folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString())).FullName;
+            var script = ServiceScript();
 
             var exception = Assert.Throws<InvalidOperationException>(() => ApplicationSideServer.Start<IRemoteSideReader, ReaderClient>(
-                ServiceScript(folder), string.Empty, "readers",
+                script, string.Empty, "readers",
                 (binding, endpoint) => new ReaderClient(binding, endpoint),
                 opening => { throw new FaultException("file is locked"); }));
 
             Assert.Equal("file is locked", exception.Message);
-            Directory.Delete(folder, true);
+            Directory.Delete(Path.GetDirectoryName(script), true);
         }
     }
 }
