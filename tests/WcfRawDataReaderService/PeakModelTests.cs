@@ -60,12 +60,12 @@ namespace Tests.WcfRawDataReaderService
         }
 
         [Fact]
-        public void PeakFromWidthAndAbundanceSpansTheWidthWithTheAbundanceAsArea()
+        public void PeakFromWidthAndAbundanceIsThatWideAtHalfHeightWithTheAbundanceAsArea()
         {
             var peak = PeakModel.FromWidthAndAbundance(100, 4, 0.5);
 
-            AssertPeak(100, 16, 2, 2, peak);
-            Assert.Equal(0.5, peak.Width, 6);
+            AssertPeak(100, 8, 2, 2, peak);
+            Assert.Equal(1, peak.Width, 6);
         }
 
         [Fact]

@@ -35,10 +35,11 @@ namespace Tests.WcfRawDataReaderService
         }
 
         [Fact]
-        public void MsmsScanDescriptionCarriesItsPrecursor()
+        public void MsmsScanDescriptionCarriesItsPrecursorAndPolarity()
         {
-            var description = new RemoteSideScanDescription(
-                ScanDescription.MsmsScanDescription(TimeSpan.FromMinutes(2), 1, ProfiledOrCentroided.Profiled, Polarity.Positive, 421.5, 3));
+            var scanDescription = ScanDescription.MsmsScanDescription(TimeSpan.FromMinutes(2), 1, ProfiledOrCentroided.Profiled, Polarity.Positive, 421.5, 3);
+            Assert.Equal(Polarity.Positive, scanDescription.Polarity);
+            var description = new RemoteSideScanDescription(scanDescription);
 
             Assert.Equal(421.5, description.PrecursorMz);
             Assert.Equal(33, description.PercentComplete);

@@ -58,7 +58,7 @@ namespace WcfRawDataReaderService
             // Each side of the peak gets half of the abundance as its area.
             var halfArea = (float)(abundance / 2);
 
-            var intensity = (float)(2 * abundance / peakWidth);
+            var intensity = (float)(abundance / peakWidth);
             return new PeakModel(mz, intensity, halfArea, halfArea);
         }
 

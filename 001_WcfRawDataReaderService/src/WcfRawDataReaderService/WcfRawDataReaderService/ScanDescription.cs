@@ -28,6 +28,7 @@ namespace WcfRawDataReaderService
             PercentComplete =
                 (int)Math.Round((ScanNumber) * 100.0 / (totalScanCount));
             IonizationPolarity = polarity;
+            Polarity = polarity;
             EnergyLevel = energyLevel;
         }
 
