@@ -101,7 +101,7 @@ namespace Tests.WcfRawDataReaderService
             timeout.TimedOut += (sender, e) => timedOut = true;
             Assert.True(timer.Running);
 
-            using (timeout.DeferTimeoutChcecking())
+            using (timeout.DeferTimeoutChecking())
             {
                 Assert.False(timer.Running);
             }

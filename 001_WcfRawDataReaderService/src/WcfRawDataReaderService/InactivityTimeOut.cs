@@ -32,7 +32,7 @@ namespace WcfRawDataReaderService
         /// Stop the timer until the returned object is disposed.
         /// </summary>
         /// <returns>An object that restarts the timer when disposed. Use in a using statement.</returns>
-        public IDisposable DeferTimeoutChcecking()
+        public IDisposable DeferTimeoutChecking()
         {
             return new CurrentlyActive(timer);
         }

@@ -155,7 +155,7 @@ namespace WcfRawDataReaderService
         {
             OperationContext.Current.Channel.OperationTimeout = TimeSpan.MaxValue;
             OperationContext.Current.Channel.Closed += Channel_Closed;
-            using (timeout.DeferTimeoutChcecking())
+            using (timeout.DeferTimeoutChecking())
             {
                 try
                 {
@@ -177,7 +177,7 @@ namespace WcfRawDataReaderService
             }
             lock (LockObject)
             {
-                using (timeout.DeferTimeoutChcecking())
+                using (timeout.DeferTimeoutChecking())
                 {
                     return ReaderMoveNext();
                 }
