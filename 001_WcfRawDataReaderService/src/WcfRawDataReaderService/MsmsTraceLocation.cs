@@ -90,8 +90,7 @@ namespace WcfRawDataReaderService
                 return false;
             }
 
-            var lcmsms = (MsmsTraceLocation)obj;
-            return CompareByLocation.Equals(this, lcmsms);
+            return CompareByLocation.Equals(this, (MsmsTraceLocation)obj);
         }
 
         /// <summary>

@@ -134,24 +134,21 @@ namespace WcfRawDataReaderService
             double areaLeft = 2 * this.HigherArea;
             double areaRight = 2 * higherMassPeak.LowerArea;
 
-            double leftPeakMass = higherMassPeak.MZ - this.MZ;
+            double massDistance = higherMassPeak.MZ - this.MZ;
             double leftPeakIntensity = this.Intensity;
             double rightPeakIntensity = higherMassPeak.Intensity;
-            double rightMass;
-            double leftMass;
             if (leftPeakIntensity == 0)
             {
                 return new LcmsSample(higherMassPeak.LowerMZ, 0d);
             }
 
-            double intensitySplit;
-            double a = -leftPeakMass;
-            double b = areaLeft + areaRight - (leftPeakMass * (leftPeakIntensity + rightPeakIntensity));
+            double a = -massDistance;
+            double b = areaLeft + areaRight - (massDistance * (leftPeakIntensity + rightPeakIntensity));
             double c = (areaLeft * rightPeakIntensity) + (areaRight * leftPeakIntensity)
-                       - (leftPeakMass * leftPeakIntensity * rightPeakIntensity);
+                       - (massDistance * leftPeakIntensity * rightPeakIntensity);
             double squareRoot = Math.Sqrt((b * b) - (4d * a * c));
 
-            intensitySplit = ((-b) - squareRoot) / (2d * a);
+            double intensitySplit = ((-b) - squareRoot) / (2d * a);
             if (intensitySplit < 0d)
             {
                 // Use the other root of the quadratic, but never below zero.
@@ -160,12 +157,10 @@ namespace WcfRawDataReaderService
 
             if (areaLeft > areaRight)
             {
-                leftMass = this.MZ + (areaLeft / (intensitySplit + leftPeakIntensity));
-                return new LcmsSample(leftMass, intensitySplit);
+                return new LcmsSample(this.MZ + (areaLeft / (intensitySplit + leftPeakIntensity)), intensitySplit);
             }
 
-            rightMass = higherMassPeak.MZ - (areaRight / (intensitySplit + rightPeakIntensity));
-            return new LcmsSample(rightMass, intensitySplit);
+            return new LcmsSample(higherMassPeak.MZ - (areaRight / (intensitySplit + rightPeakIntensity)), intensitySplit);
         }
 
         /// <summary>
@@ -229,7 +224,7 @@ namespace WcfRawDataReaderService
         /// </summary>
         public double HigherMZ
         {
-            get { return (double)this.MZ + this.HighMZWidth; }
+            get { return this.MZ + this.HighMZWidth; }
         }
 
         /// <summary>
@@ -267,7 +262,7 @@ namespace WcfRawDataReaderService
 
             // Split the areas of both peaks again at the new MZ.
             var peak1 = ResplitAreasAndAdjustMZ(left, newMz);
-            var peak2 = ResplitAreasAndAdjustMZ(new PeakModel(right), newMz);
+            var peak2 = ResplitAreasAndAdjustMZ(right, newMz);
 
             // Choose the highest of each result (although in most cases it will be from
             // the same source).
@@ -341,7 +336,6 @@ namespace WcfRawDataReaderService
                 // low mass area moves to the high mass side.
                 highMassArea = resplit.highMassArea;
                 double area = 0d;
-                lowMassArea = 0;
                 if (resplit.lowMassArea > 0)
                 {
                     area = resplit.lowMassArea
@@ -369,7 +363,7 @@ namespace WcfRawDataReaderService
                 lowMassArea += resplit.highMassArea - area;
             }
             
-            return new PeakModel((float)shiftedMz, resplit.intensity, (float)lowMassArea, (float)highMassArea);
+            return new PeakModel(shiftedMz, resplit.intensity, (float)lowMassArea, (float)highMassArea);
         }
     }
 }

@@ -49,7 +49,7 @@ namespace WcfLibrary {
 
                     result = makeClient(binding, address);
                     foreach (OperationDescription operation in result.ChannelFactory.Endpoint.Contract.Operations) {
-                        DataContractSerializerOperationBehavior dataContractBehavior = operation.Behaviors.Find<DataContractSerializerOperationBehavior>() as DataContractSerializerOperationBehavior;
+                        DataContractSerializerOperationBehavior dataContractBehavior = operation.Behaviors.Find<DataContractSerializerOperationBehavior>();
                         if (dataContractBehavior != null) {
                             dataContractBehavior.MaxItemsInObjectGraph = int.MaxValue;
                         }

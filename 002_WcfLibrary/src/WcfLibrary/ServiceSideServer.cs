@@ -8,8 +8,7 @@ namespace WcfLibrary {
     public static class ServiceSideServer {
         public static void Start(string arg, Type serviceType, string pipeNamespace, IRemoteSideService remoteReader) {
             var baseAddress = new Uri(string.Format("pipe://localhost:8000/wcfFragmentationService/{0}", arg));
-            var service = remoteReader;
-            using (var host = new ServiceHost(service, baseAddress)) {
+            using (var host = new ServiceHost(remoteReader, baseAddress)) {
                 var binding = new NetNamedPipeBinding(NetNamedPipeSecurityMode.None) {
                     SendTimeout = TimeSpan.MaxValue,
                     ReceiveTimeout = TimeSpan.MaxValue,
@@ -29,7 +28,7 @@ namespace WcfLibrary {
                 };
                 host.Description.Behaviors.Add(metadata);
                 host.Open();
-                service.WaitToClose();
+                remoteReader.WaitToClose();
                 host.Close();
             }
         }

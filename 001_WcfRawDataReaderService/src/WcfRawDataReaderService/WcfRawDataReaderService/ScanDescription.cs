@@ -26,7 +26,7 @@ namespace WcfRawDataReaderService
             IndicatedDataType = indicatedDataType;
             PrecursorMz = precursorMz;
             PercentComplete =
-                (int)Math.Round((ScanNumber) * 100.0 / (totalScanCount));
+                (int)Math.Round(ScanNumber * 100.0 / totalScanCount);
             IonizationPolarity = polarity;
             Polarity = polarity;
             EnergyLevel = energyLevel;
